@@ -100,7 +100,7 @@ public class SettingsScript : MonoBehaviour
     }
     public void PPESettings()
     {
-
+        Camera.main.GetComponent<PostProcessingBehaviour>().enabled = PPE.isOn;
     }
     public void vsyncSettings()
     {

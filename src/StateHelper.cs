@@ -28,6 +28,7 @@ public class StateHelper : MonoBehaviour
     }
 
     public void startFromMenu() {
+        GameState.initializeDefaultState();
     }
 
     /// <summary>

@@ -15,6 +15,7 @@ public class TutorialController : MonoBehaviour
     public PlayerController playerController;
     public RaceController raceController;
     public bool canBlinkEngines = true;
+    public TutorialKeysUI keysUI;
 
     // Start is called before the first frame update
     void Start()
@@ -38,6 +39,7 @@ public class TutorialController : MonoBehaviour
         playerController.canTurnOnEngines = false;
         spawnMessage("Mitur, you looked troubled today. I need you to be calm! If we lose the Nirvana Synchronization, I will not be able to pilot the Ultra-Ship. When you are ready let's turn on the engines! \n" +
             "</i><b>[Press E to turn on the engines]</b>");
+        keysUI.blinkEkey();
         playerController.canTurnOnEngines = true;
     }
 

@@ -23,12 +23,15 @@ public class TutorialTriggers : MonoBehaviour
                     Debug.Log("hit turnleft");
                     // The </i> ends italics before the bold control hint.
                     tutorialController.spawnMessage("There is a wall in front of us! \n</i><b>[Press A or LEFT ARROW to slide left]</b>");
+                    tutorialController.keysUI.blinkAkey();
                     break;
                 case "turnRight":
                     tutorialController.spawnMessage("Another obstacle to avoid. \n</i><b>[Press D or RIGHT ARROW to slide right]</b>");
+                    tutorialController.keysUI.blinkDkey();
                     break;
                 case "jump":
                     tutorialController.spawnMessage("Now I need to jump. \n</i><b>[Press SPACEBAR to jump]</b>");
+                    tutorialController.keysUI.blinkSpaceKey();
                     break;
                 case "panic1":
                     tutorialController.spawnMessage("Mitur...is getting harder to pilot the Ultra-Ship, everything is blurred, I can't see the racetrack through your telepathic vision.");
@@ -59,6 +62,7 @@ public class TutorialTriggers : MonoBehaviour
                     break;
                 case "brake":
                     tutorialController.spawnMessage("Better slow down a little. \n</i><b>[Press S or DOWN ARROW to slow down temporarily]</b>");
+                    tutorialController.keysUI.blinkSkey();
                     tutorialController.decreaseNirvanaSync();
                     break;
             }
