@@ -165,7 +165,7 @@ public static class Scenes {
         }
     }
 
-    static string shown<T>() where T : Component {
+    public static string shown<T>() where T : Component {
         return UnityEngine.Object.FindObjectOfType<T>()?.GetComponent<TextMeshProUGUI>().text;
     }
 

@@ -39,7 +39,7 @@ namespace UnityEngine {
             foreach (Component c in original.components) {
                 Component clone = (Component)((Object)c).MemberwiseClone();
                 clone.gameObject = copy;
-                if (clone is MonoBehaviour b) { b.started = false; b.routines = new List<MonoBehaviour.Routine>(); }
+                if (clone is MonoBehaviour b) b.routines = new List<MonoBehaviour.Routine>();
                 copy.components.Add(clone);
                 map[c] = clone;
             }

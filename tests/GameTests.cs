@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Fungus;
 using Kino;
-using TMPro;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.SceneManagement;
@@ -28,7 +27,6 @@ public class GameTests : IDisposable {
 
     static void play(params string[] lines) { foreach (string line in lines) Scenes.play(line); }
     static T find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-    static string shown<T>() where T : Component { return find<T>().GetComponent<TextMeshProUGUI>().text; }
     static string scene { get { return SceneManager.GetActiveScene().name; } }
     static string message { get { return find<RaceMessage>()?.message.text; } }
     static bool active(string name) { return GameObject.Find(name) != null; }
@@ -145,15 +143,15 @@ public class GameTests : IDisposable {
         PlayerController player = find<PlayerController>();
         Rigidbody ship = player.GetComponent<Rigidbody>();
         play("");
-        Assert.Equal("0", shown<Speedometer>());
+        Assert.Equal("0", Scenes.shown<Speedometer>());
 
         play("E", "");
-        Assert.Equal("50", shown<Speedometer>());
+        Assert.Equal("50", Scenes.shown<Speedometer>());
         play("S");
-        Assert.Equal("25", shown<Speedometer>());
+        Assert.Equal("25", Scenes.shown<Speedometer>());
         player.canBrake = false;
         play("S");
-        Assert.Equal("50", shown<Speedometer>());
+        Assert.Equal("50", Scenes.shown<Speedometer>());
         play("A");
         Assert.Equal(-player.slideSpeed, ship.velocity.x);
         play("RightArrow");
@@ -161,7 +159,7 @@ public class GameTests : IDisposable {
         play("Space");
         Assert.Equal(player.jumpSpeed, ship.velocity.y);
         play("wait 1");
-        Assert.Equal("1", shown<Timer>());
+        Assert.Equal("1", Scenes.shown<Timer>());
     }
 
     [Fact]
@@ -244,7 +242,7 @@ public class GameTests : IDisposable {
         play("E");
         Assert.False(active("Key e") || active("Key eOver"));
         play("Space", "");
-        Assert.Equal("100", shown<Speedometer>());
+        Assert.Equal("100", Scenes.shown<Speedometer>());
 
         foreach ((string checkpoint, string key) in new[] { ("turnLeft", "a"), ("turnRight", "d"), ("jump", "space") }) {
             play("hit " + checkpoint);
@@ -255,12 +253,12 @@ public class GameTests : IDisposable {
         play("hit brake");
         Assert.True(active("Key s"));
         play("Space", "hit panic1", "Space");
-        Assert.Equal("80%", shown<syncUI>());
+        Assert.Equal("80%", Scenes.shown<syncUI>());
         Assert.Equal(0.2f, find<AnalogGlitch>().scanLineJitter);
         play("hit panic2", "S");
         Assert.Equal(0.2f, find<DigitalGlitch>().intensity);
         Assert.True(tutorial.alarm.isPlaying);
-        Assert.Equal("100", shown<Speedometer>());
+        Assert.Equal("100", Scenes.shown<Speedometer>());
         play("hit panic3", "Space");
         Assert.Equal(0.4f, find<DigitalGlitch>().intensity);
         Assert.Equal(60, GameState.currentRaceNirvanaSync);
@@ -290,7 +288,7 @@ public class GameTests : IDisposable {
         GameState.currentRaceNirvanaSync = 50;
         play("");
         Assert.Equal("Dash90_70", dash.sprite.name);
-        Assert.Equal("50%", shown<syncUI>());
+        Assert.Equal("50%", Scenes.shown<syncUI>());
     }
 
     [Theory]
