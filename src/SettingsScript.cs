@@ -29,13 +29,14 @@ public class SettingsScript : MonoBehaviour
         graphics = false;
         controls = false;
 
-        // Each pass adds an option and a listener, leaving the last resolution selected. Listeners
-        // read the dropdown value, so option order must match Screen.resolutions.
+        // Each pass adds an option and a listener, leaving the last resolution selected without
+        // calling the listeners, so the screen changes only on a pick. Listeners read the dropdown
+        // value, so option order must match Screen.resolutions.
         resolutions = Screen.resolutions;
        for(int i = 0; i < resolutions.Length;i++)
         {
             resolutiondropdown.options.Add(new Dropdown.OptionData(ResToString(resolutions[i])));
-            resolutiondropdown.value = i;
+            resolutiondropdown.SetValueWithoutNotify(i);
             resolutiondropdown.onValueChanged.AddListener((int b) =>
        {
            // Always switches to fullscreen.

@@ -37,8 +37,8 @@ public class TraitsManager : MonoBehaviour {
     /// <param name="teffect">Trait's effect</param>
     /// <param name="enabled">default value of the trait</param>
     public void addTrait(int traitID, string tname, string tcat, string tdesc, string teffect, bool enabled) {
-        // An ID that already exists and is enabled is left untouched.
-        if (!hasTrait(traitID)) { //se non esiste
+        // An ID that already exists, enabled or not, is left untouched.
+        if (!traits.ContainsKey(traitID)) { //se non esiste
             Trait trait = new Trait(traitID, tname, tcat, tdesc, teffect, enabled);
             traits.Add(traitID, trait); //aggiungo nella lista trait
             Debug.Log("added trait " + traitID + " " + tname + ", " + tdesc);

@@ -58,7 +58,7 @@ public class TutorialController : MonoBehaviour
     public void shakeCamera() {
         // The camera does not shake while paused.
         if (raceController.pause == false)
-            Camera.current.Shake(1f);
+            Camera.main.Shake(1f);
     }
 
     public void spawnMessage(string msg) {

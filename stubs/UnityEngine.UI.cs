@@ -34,5 +34,7 @@ namespace UnityEngine.UI {
                 onValueChanged.Invoke(value);
             }
         }
+
+        public void SetValueWithoutNotify(int input) { selected = input; }
     }
 }

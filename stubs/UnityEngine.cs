@@ -238,8 +238,6 @@ namespace UnityEngine {
 
     public class Camera : Behaviour {
         public static Camera main { get { return GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>(); } }
-        // No rendering here: the camera that would render is the first one found.
-        public static Camera current { get { return FindObjectOfType<Camera>(); } }
     }
 
     public class Sprite : Object { }

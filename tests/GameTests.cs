@@ -102,10 +102,11 @@ public class GameTests : IDisposable {
 
     [Fact]
     public void settingsPageSwitchesPagesAndAppliesItsControls() {
+        Resolution before = Screen.currentResolution;
         Scenes.open("01_Main");
         SettingsScript settings = find<SettingsScript>();
         Assert.Equal(3, settings.resolutiondropdown.options.Count);
-        Assert.Equal(Screen.resolutions[2].width, Screen.currentResolution.width);
+        Assert.Equal(before, Screen.currentResolution);
         Assert.True(active("AudioMenu") && !active("GraphicsMenu"));
 
         play("call Settings Graphics_Click", "call PPEToggle set_isOn False", "call VsyncToggle set_isOn False");
@@ -313,6 +314,8 @@ public class GameTests : IDisposable {
         Scenes.open("01_Main");
         TraitsManager traits = find<TraitsManager>();
         Assert.Equal(new[] { "Costume2", "Passionate", "Mentor", "YumeRefused" }, Array.ConvertAll(new[] { 1, 2, 3, 4 }, id => traits.traits[id].getName()));
+        traits.addTrait(4, "Again", "Invisible", "-", string.Empty, true);
+        Assert.Equal("YumeRefused", traits.traits[4].getName());
         Assert.False(traits.hasTrait(4));
         play("call Traits toggleTrait 4 true");
         Assert.True(traits.hasTrait(4));
@@ -326,9 +329,9 @@ public class GameTests : IDisposable {
     public void shakeCameraDoesNothingWhilePaused() {
         openRace("TutorialRace");
         play("hit turnLeft", "call Tutorial shakeCamera");
-        Assert.Equal(Vector3.zero, Camera.current.transform.position);
+        Assert.Equal(Vector3.zero, Camera.main.transform.position);
         play("Space", "call Tutorial shakeCamera");
-        Assert.NotEqual(Vector3.zero, Camera.current.transform.position);
+        Assert.NotEqual(Vector3.zero, Camera.main.transform.position);
     }
 
     [Fact]
