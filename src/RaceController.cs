@@ -18,7 +18,6 @@ public class RaceController : MonoBehaviour {
 
     // Start is called before the first frame update
     void Start() {
-        Vector3 pos = player.transform.position;
         white.SetBool("dead", false);
         restart = false;
     }

@@ -23,7 +23,6 @@ public class TMCSaveData {
         this.currentRaceNirvanaSync = GameState.currentRaceNirvanaSync;
 
         try {
-            GameObject.FindGameObjectWithTag("Traits_Manager").GetComponent<TraitsManager>();
             this.traits = GameObject.FindGameObjectWithTag("Traits_Manager").GetComponent<TraitsManager>().traits.Values.ToList();
         }catch (NullReferenceException) {
             this.traits = new List<Trait>();

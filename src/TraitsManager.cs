@@ -63,7 +63,7 @@ public class TraitsManager : MonoBehaviour {
     public void toggleTrait(int traitID, bool isenabled) {
         // An unknown ID throws KeyNotFoundException.
         traits[traitID].enabled = isenabled;
-        Debug.Log(string.Empty + traits[traitID].getName() + " enabled: " + isenabled.ToString());
+        Debug.Log(traits[traitID].getName() + " enabled: " + isenabled.ToString());
     }
 
     /// <summary>
