@@ -81,7 +81,7 @@ public class Trait {
         dailyEffectOnSuspicion = 0;
         dailyPercEffectOnCoins = 0;
         dailyPercEffectOnFame = 0;
-        dailyEffectOnHealth = 0;
+        dailyPercEffectOnHealth = 0;
         dailyPercEffectOnSuspicion = 0;
     }
 
